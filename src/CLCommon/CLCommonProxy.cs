@@ -19,6 +19,15 @@ namespace TorroTia.CLCommon
 
 		public static void AddLoginDataAsync(TorroTia.Security.LoginData loginData)
 		{
+			// The caller does not wait for the helper to be found or started.
+			ThreadPool.QueueUserWorkItem(delegate
+			{
+				IClCommon common = GetClCommon();
+				if (common != null)
+				{
+					common.AddLogin(loginData);
+				}
+			});
 		}
 
 		/// <summary>

@@ -59,7 +59,7 @@ namespace TorroTia.Config
         public static string GetIPAddress(string host, int port)
         {
             SetupFacadeClient csc = getSetupProxyClient(host, port);
-            return string.Empty;
+            return csc.GetIPAddress();
         }
 
         public static void SetTCPPort(string host, int port, ushort TCPPort)

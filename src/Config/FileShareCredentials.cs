@@ -1,7 +1,7 @@
-using IpPbx.Win32;
 using TorroTia.Exceptions;
 using TorroTia.Globalization;
 using TorroTia.Tracing;
+using Microsoft.Win32;
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -53,7 +53,7 @@ namespace TorroTia.Config
             string subkeyName = "Software\\" + prodName + "\\ConfigDataStore\\CurrentVersion\\Options";
             // The 32-bit registry view is used for delete, read and write alike, so all three hit
             // the same Options key on 64-bit Windows.
-            RegistryKey keyRoot = Registry.LocalMachine.OpenSubKey(subkeyName, true, RegistryTargetView.Target32Bit);
+            RegistryKey keyRoot = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(subkeyName, true);
             if (keyRoot == null)
             {
                 ClassTrace.TraceError("FromRegistry", "Regkey {0} not found", subkeyName);
@@ -73,7 +73,7 @@ namespace TorroTia.Config
             string prodName = SResourceManager.Localize(SStringResources.OEMName);
 
             string subkeyName = "Software\\" + prodName + "\\ConfigDataStore\\CurrentVersion\\Options";
-            RegistryKey keyRoot = Registry.LocalMachine.OpenSubKey(subkeyName, false, RegistryTargetView.Target32Bit);
+            RegistryKey keyRoot = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(subkeyName, false);
             if (keyRoot == null)
             {
                 ClassTrace.TraceError("FromRegistry", "Regkey {0} not found", subkeyName);
@@ -130,7 +130,7 @@ namespace TorroTia.Config
             string subkeyName = "Software\\" + prodName + "\\ConfigDataStore\\CurrentVersion\\Options";
             // The key must already exist; it is opened, never created, so a missing key throws
             // SConfigException below.
-            RegistryKey keyRoot = Registry.LocalMachine.OpenSubKey(subkeyName, true, RegistryTargetView.Target32Bit);
+            RegistryKey keyRoot = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(subkeyName, true);
             if (keyRoot == null)
             {
                 throw new SConfigException("The file share configuration configuration is missing or can not be opened for writing.");

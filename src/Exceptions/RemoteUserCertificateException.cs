@@ -33,5 +33,13 @@ namespace TorroTia.Exceptions
             ErrorCode = exception.ErrorCode;
             HResult = exception.HResult;
         }
+
+        /// <summary>
+        /// Rebuilds UserCertificateException on the receiving side, with its error code and HResult.
+        /// </summary>
+        internal override SBaseException CreateLocalException()
+        {
+            return new UserCertificateException(this);
+        }
     }
 }

@@ -53,7 +53,7 @@ namespace TorroTia.Exceptions
         /// </summary>
         /// <param name="ResourceString">resource string the shall be localized</param>
         /// <param name="parameters">message parameters</param>
-        public SLocalizedMessage(string ResourceString, object[] parameters)
+        public SLocalizedMessage(string ResourceString, params object[] parameters)
         {
             m_ResourceString = ResourceString;
             m_Parameters = parameters;

@@ -25,7 +25,7 @@ namespace TorroTia.Exceptions
         /// An exception that arrived from a remote call hands back the remote object it came from
         /// instead of wrapping itself again.
         /// </summary>
-        internal override SRemoteBaseException getRemoteException()
+        internal override SRemoteBaseException GetRemoteException()
         {
             if (this.isRemoteException)
                 return remoteException;

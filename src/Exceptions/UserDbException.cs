@@ -63,15 +63,16 @@ namespace TorroTia.Exceptions
         public UserDbException(SqlException ex) :base(GetMessageFromSqlException(ex), false)
         {
             errCode = Err.Failure;
+            m_ErrorNumber = ex.Number;
             if (ex.Number == -2) errCode = Err.ConnectionTimout;
             foreach (SqlError error in ex.Errors)
             {
                 if (error.Message.StartsWith("#"))
                 {
-                    int lengthSubString = ex.Message.LastIndexOf('#');
+                    int lengthSubString = error.Message.LastIndexOf('#');
                     if (lengthSubString > 0)
                     {
-                        m_LocalizedMessage = new SLocalizedMessage(ex.Message.Substring(1, lengthSubString - 1)); 
+                        m_LocalizedMessage = new SLocalizedMessage(error.Message.Substring(1, lengthSubString - 1)); 
                         m_Localized = true;
                     }
                     break;

@@ -1,4 +1,4 @@
-namespace TorroTia.WSSetup {
+namespace TorroTia.Exceptions {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

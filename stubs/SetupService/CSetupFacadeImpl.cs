@@ -1,7 +1,6 @@
 // Stand-in for the product's setup service, which can't be had here. It answers the operations
 // of TorroTia's ISetupFacade (same contract name, actions and parameter names) over net.tcp with
 // security None, and keeps in memory what is set.
-using System;
 using System.ServiceModel;
 using System.Threading;
 
@@ -28,8 +27,6 @@ namespace Stubs.SetupService
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Single)]
     public class CSetupFacadeImpl : ISetupFacade
     {
-        public const string Path = "ConfigDataStore/CSetupFacadeImpl";
-
         private readonly bool setupModus;
         private string ipAddress = "";
         private string faxServer = "";
@@ -41,19 +38,6 @@ namespace Stubs.SetupService
         public CSetupFacadeImpl(bool setupModus)
         {
             this.setupModus = setupModus;
-        }
-
-        /// <summary>
-        /// Opens the service at net.tcp://127.0.0.1:port/ConfigDataStore/CSetupFacadeImpl.
-        /// </summary>
-        public static ServiceHost Open(int port, bool setupModus)
-        {
-            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
-            binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.None;
-            ServiceHost host = new ServiceHost(new CSetupFacadeImpl(setupModus));
-            host.AddServiceEndpoint(typeof(ISetupFacade), binding, new Uri("net.tcp://127.0.0.1:" + port + "/" + Path));
-            host.Open();
-            return host;
         }
 
         public void SetIPAddress(string ipAddress) { this.ipAddress = ipAddress; }

@@ -1,5 +1,6 @@
 // Stand-in for the product's setup service (see CSetupFacadeImpl.cs).
 using System;
+using System.ServiceModel;
 using System.Threading;
 
 namespace Stubs.SetupService
@@ -7,8 +8,9 @@ namespace Stubs.SetupService
     public static class Program
     {
         /// <summary>
-        /// SetupService.exe PORT [SETUPMODUS]: serves on 127.0.0.1:PORT until the process is ended;
-        /// SETUPMODUS (true or false, default false) is what IsSetupModusEnabled answers.
+        /// SetupService.exe PORT [SETUPMODUS]: serves at net.tcp://127.0.0.1:PORT/ConfigDataStore/CSetupFacadeImpl
+        /// until the process is ended; SETUPMODUS (true or false, default false) is what
+        /// IsSetupModusEnabled answers.
         /// </summary>
         public static int Main(string[] args)
         {
@@ -18,8 +20,15 @@ namespace Stubs.SetupService
                 return 2;
             }
             bool setupModus = args.Length > 1 && bool.Parse(args[1]);
-            CSetupFacadeImpl.Open(int.Parse(args[0]), setupModus);
-            Console.WriteLine("Setup service listening on net.tcp://127.0.0.1:{0}/{1}", args[0], CSetupFacadeImpl.Path);
+            Uri address = new Uri("net.tcp://127.0.0.1:" + int.Parse(args[0]) + "/ConfigDataStore/CSetupFacadeImpl");
+
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
+            binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.None;
+            ServiceHost host = new ServiceHost(new CSetupFacadeImpl(setupModus));
+            host.AddServiceEndpoint(typeof(ISetupFacade), binding, address);
+            host.Open();
+
+            Console.WriteLine("Setup service listening on " + address);
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

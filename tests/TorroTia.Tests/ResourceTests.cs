@@ -56,8 +56,6 @@ namespace TorroTia.Tests
             Assert.Equal("Access denied.", SResourceManager.Localize("AccessDenied"));
             Assert.Null(SResourceManager.Localize("NoSuchText"));
 
-            // An unknown id is recorded as missing, which names the file after the application.
-            TestApplication.SetName();
             CultureInfo german = new CultureInfo("de");
             Assert.Equal("Access denied.", SResourceManager.Localize(german, "AccessDenied"));
             Assert.Equal("NoSuchText", SResourceManager.Localize(german, "NoSuchText"));
@@ -92,19 +90,6 @@ namespace TorroTia.Tests
             {
                 Trace.Listeners.Remove(listener);
             }
-        }
-    }
-
-    /// <summary>
-    /// Config.AppName is read once per process; every test that lets it be read sets the same name first.
-    /// </summary>
-    internal static class TestApplication
-    {
-        public const string Name = "TorroTiaTests";
-
-        public static void SetName()
-        {
-            AppDomain.CurrentDomain.SetData("APP_NAME", Name);
         }
     }
 }

@@ -1,0 +1,105 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Stubs.SqlServer;
+using TorroTia.Config;
+using TorroTia.Exceptions;
+using Xunit;
+
+namespace TorroTia.Tests
+{
+    public class SqlTests : IDisposable
+    {
+        private readonly TdsServer server = new TdsServer(0);
+
+        public void Dispose()
+        {
+            server.Stop();
+        }
+
+        /// <summary>
+        /// Each call gives a connection string of its own, so pool lists of other tests don't mix in.
+        /// The pool keys on the connection's ConnectionString, which keeps the password only with
+        /// Persist Security Info.
+        /// </summary>
+        private string ConnectionString(int port)
+        {
+            return "Data Source=127.0.0.1," + port + ";Initial Catalog=x;User ID=a;Password=b;Connect Timeout=3;Encrypt=false;Persist Security Info=true;Application Name=" + Guid.NewGuid();
+        }
+
+        private SqlException Raise(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString(server.Port)))
+            {
+                connection.Open();
+                return Assert.Throws<SqlException>(() => new SqlCommand(sql, connection).ExecuteNonQuery());
+            }
+        }
+
+        [Fact]
+        public void PoolHandsOutOpenConnectionsOnly()
+        {
+            string connectionString = ConnectionString(server.Port);
+            bool opened;
+            SqlConnection first = SDBConnectionPool.GetConnection(connectionString, out opened);
+            Assert.False(opened);
+            Assert.Equal(ConnectionState.Closed, first.State);
+
+            first.Open();
+            SDBConnectionPool.AddConnection(first);
+            Assert.Same(first, SDBConnectionPool.GetConnection(connectionString, out opened));
+            Assert.True(opened);
+            Assert.Equal(ConnectionState.Open, first.State);
+            Assert.NotSame(first, SDBConnectionPool.GetConnection(connectionString, out opened));
+            Assert.False(opened);
+
+            SqlConnection closed = new SqlConnection(connectionString);
+            SDBConnectionPool.AddConnection(closed);
+            Assert.NotSame(closed, SDBConnectionPool.GetConnection(connectionString, out opened));
+
+            SDBConnectionPool.AddConnection(first);
+            first.Close();
+            Assert.NotSame(first, SDBConnectionPool.GetConnection(connectionString, out opened));
+            Assert.False(opened);
+        }
+
+        [Fact]
+        public void UserDbExceptionFromRaisedErrors()
+        {
+            Assert.Equal(-1, ExecuteBatch("UPDATE Users SET Name = 'Anna'"));
+
+            var localized = new UserDbException(Raise("RAISERROR('#AccessDenied#', 16, 1)"));
+            Assert.True(localized.Localized);
+            Assert.Equal("Access denied.", localized.Message);
+
+            var plain = new UserDbException(Raise("RAISERROR('plain text', 16, 1)"));
+            Assert.False(plain.Localized);
+            Assert.Equal("plain text", plain.Message);
+            Assert.Equal(UserDbException.Err.Failure, plain.ErrorCode);
+            Assert.Equal(50000, plain.ErrorNumber);
+
+            SqlException refused;
+            using (var connection = new SqlConnection(ConnectionString(ConfigTests.FreePort())))
+                refused = Assert.Throws<SqlException>(() => connection.Open());
+            Assert.Equal(refused.Message + ": " + refused.Number, new UserDbException(refused).Message);
+        }
+
+        private int ExecuteBatch(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString(server.Port)))
+            {
+                connection.Open();
+                return new SqlCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
+
+        [Fact]
+        public void SqlExceptionIsNeitherLocalizedNorLostOverTheWire()
+        {
+            var exception = new SSqlException(Raise("RAISERROR('#AccessDenied#', 16, 1)"));
+            Assert.Equal(UserDbException.Err.Failure, exception.ErrorCode);
+            Assert.False(exception.Localized);
+            Assert.IsType<SSqlException>(SBaseException.CreateLocalException(exception.RemoteException));
+        }
+    }
+}

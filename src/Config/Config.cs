@@ -59,7 +59,9 @@ namespace TorroTia.Config
         public static string GetIPAddress(string host, int port)
         {
             SetupFacadeClient csc = getSetupProxyClient(host, port);
-            return csc.GetIPAddress();
+            string ipAddress = csc.GetIPAddress();
+            csc.Close();
+            return ipAddress;
         }
 
         public static void SetTCPPort(string host, int port, ushort TCPPort)
@@ -73,7 +75,9 @@ namespace TorroTia.Config
         public static ushort GetTCPPort(string host, int port)
         {
             SetupFacadeClient csc = getSetupProxyClient(host, port);
-            return csc.GetTCPPort();
+            ushort tcpPort = csc.GetTCPPort();
+            csc.Close();
+            return tcpPort;
         }
 
         public static void SetFaxServer(string host, int port, string FaxServer)
@@ -86,7 +90,9 @@ namespace TorroTia.Config
         public static string GetFaxServer(string host, int port)
         {
             SetupFacadeClient csc = getSetupProxyClient(host, port);
-            return csc.GetFaxServer();
+            string faxServer = csc.GetFaxServer();
+            csc.Close();
+            return faxServer;
         }
 
 
@@ -102,14 +108,19 @@ namespace TorroTia.Config
         public static string GetCryptedCDSDBConnection(string host, int port, SDBConnection.ConnectionType connectionType)
         {
             SetupFacadeClient csc = getSetupProxyClient(host, port);
-            if (connectionType == SDBConnection.ConnectionType.ReportCDS) return csc.GetCryptedReportDBConnectionString();     //ReportCDS
-            return csc.GetCryptedCDSDBConnectionString();                                                                           //IppbxCDS
+            string connection;
+            if (connectionType == SDBConnection.ConnectionType.ReportCDS) connection = csc.GetCryptedReportDBConnectionString();     //ReportCDS
+            else connection = csc.GetCryptedCDSDBConnectionString();                                                                //IppbxCDS
+            csc.Close();
+            return connection;
         }
 
         public static bool GetSetupModusEnabled(string host, int port)
         {
             SetupFacadeClient csc = getSetupProxyClient(host, port);
-            return csc.IsSetupModusEnabled();
+            bool setupModusEnabled = csc.IsSetupModusEnabled();
+            csc.Close();
+            return setupModusEnabled;
         }
         
         /// <summary>

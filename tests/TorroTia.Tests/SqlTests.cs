@@ -20,11 +20,12 @@ namespace TorroTia.Tests
         /// <summary>
         /// Each call gives a connection string of its own, so pool lists of other tests don't mix in.
         /// The pool keys on the connection's ConnectionString, which keeps the password only with
-        /// Persist Security Info.
+        /// Persist Security Info. Enlist=false: the stand-in has no distributed transactions, and
+        /// under Mono a test thread may carry an ambient transaction left by another test's calls.
         /// </summary>
         private string ConnectionString(int port)
         {
-            return "Data Source=127.0.0.1," + port + ";Initial Catalog=x;User ID=a;Password=b;Connect Timeout=3;Encrypt=false;Persist Security Info=true;Application Name=" + Guid.NewGuid();
+            return "Data Source=127.0.0.1," + port + ";Initial Catalog=x;User ID=a;Password=b;Connect Timeout=3;Encrypt=false;Persist Security Info=true;Enlist=false;Application Name=" + Guid.NewGuid();
         }
 
         private SqlException Raise(string sql)

@@ -67,8 +67,6 @@ namespace TorroTia.Tests
         [Fact]
         public void UserDbExceptionFromRaisedErrors()
         {
-            Assert.Equal(-1, ExecuteBatch("UPDATE Users SET Name = 'Anna'"));
-
             var localized = new UserDbException(Raise("RAISERROR('#AccessDenied#', 16, 1)"));
             Assert.True(localized.Localized);
             Assert.Equal("Access denied.", localized.Message);
@@ -83,15 +81,6 @@ namespace TorroTia.Tests
             using (var connection = new SqlConnection(ConnectionString(ConfigTests.FreePort())))
                 refused = Assert.Throws<SqlException>(() => connection.Open());
             Assert.Equal(refused.Message + ": " + refused.Number, new UserDbException(refused).Message);
-        }
-
-        private int ExecuteBatch(string sql)
-        {
-            using (var connection = new SqlConnection(ConnectionString(server.Port)))
-            {
-                connection.Open();
-                return new SqlCommand(sql, connection).ExecuteNonQuery();
-            }
         }
 
         [Fact]

@@ -31,14 +31,10 @@ namespace TorroTia.Helpers
                 IPAddress ipAddress;
                 if (IPAddress.TryParse(hostname, out ipAddress))
                 {
-                    if (ipAddress.Equals(IPAddress.Loopback) || ipAddress.Equals(IPAddress.IPv6Loopback))
+                    if (ipAddress.Equals(IPAddress.Loopback) || ipAddress.Equals(IPAddress.IPv6Loopback) || GetOwnIpAddresses().Contains(ipAddress.ToString()))
                     {
                         hostname = "localhost";
                     }
-                }
-                else if(GetOwnIpAddresses().Contains(hostname))
-                {
-                    hostname = "localhost";
                 }
             }
             

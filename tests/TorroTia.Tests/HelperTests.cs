@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Text;
 using TorroTia.Helpers;
 using Xunit;
@@ -62,6 +63,9 @@ namespace TorroTia.Tests
             Assert.Equal("localhost", Host.NormalizeHostName("127.0.0.1"));
             Assert.Equal("localhost", Host.NormalizeHostName("::1"));
             Assert.Equal("pbx.example", Host.NormalizeHostName("pbx.example"));
+            Assert.Equal("10.99.99.99", Host.NormalizeHostName("10.99.99.99"));
+            foreach (IPAddress address in Dns.GetHostEntry(Dns.GetHostName()).AddressList)
+                Assert.Equal("localhost", Host.NormalizeHostName(address.ToString()));
         }
 
         private static byte[] UnifyHeader(string phoneId, string version)

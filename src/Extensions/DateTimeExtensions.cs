@@ -49,7 +49,7 @@ namespace TorroTia.Extensions
             // Only the first Subject Alternative Name extension is read. Format(true) puts one
             // entry on each line.
             var data = cert.Extensions.Cast<X509Extension>()
-                        .Where(n => n.Oid.FriendlyName.Equals("Subject Alternative Name", StringComparison.OrdinalIgnoreCase))
+                        .Where(n => string.Equals(n.Oid.FriendlyName, "Subject Alternative Name", StringComparison.OrdinalIgnoreCase))
                         .Select(n => new AsnEncodedData(n.Oid, n.RawData))
                         .Select(n => n.Format(true))
                         .FirstOrDefault();

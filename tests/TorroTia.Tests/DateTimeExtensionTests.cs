@@ -42,8 +42,9 @@ namespace TorroTia.Tests
         {
             var cert = new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "selfsigned.pem"));
             Assert.True(cert.IsSelfSigned());
+            // The Authority Key Identifier, which has no friendly name under Mono, comes before the SAN.
             // Under Mono the IP entry is not written as "IP Address=...", so only the DNS names come back.
-            Assert.Equal(new[] { "pbx.example", "sip.pbx.example" }, cert.ParseSubjectAlternativeName().FindAll(n => !n.StartsWith("127.")));
+            Assert.Equal(new[] { "pbx.example.test", "alt.example.test" }, cert.ParseSubjectAlternativeName().FindAll(n => !n.StartsWith("10.")));
         }
     }
 }

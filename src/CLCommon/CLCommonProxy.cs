@@ -15,17 +15,25 @@ namespace TorroTia.CLCommon
 		// static
 
 		private static IClCommon sCommon;
+		private static IpcClientChannel sServerChannel;
 		private static string sClCommonExecutablePath;
 
 		public static void AddLoginDataAsync(TorroTia.Security.LoginData loginData)
 		{
-			// The caller does not wait for the helper to be found or started.
+			// The caller does not wait for the helper to be found or started; a login that cannot
+			// be handed on is dropped.
 			ThreadPool.QueueUserWorkItem(delegate
 			{
-				IClCommon common = GetClCommon();
-				if (common != null)
+				try
 				{
-					common.AddLogin(loginData);
+					IClCommon common = GetClCommon();
+					if (common != null)
+					{
+						common.AddLogin(loginData);
+					}
+				}
+				catch
+				{
 				}
 			});
 		}
@@ -41,8 +49,12 @@ namespace TorroTia.CLCommon
 			{
 				return sCommon;
 			}
-			IpcClientChannel serverChannel = new IpcClientChannel();
-			ChannelServices.RegisterChannel(serverChannel, false);
+			// The channel is registered once per application domain; a second registration is refused.
+			if (sServerChannel == null)
+			{
+				sServerChannel = new IpcClientChannel();
+				ChannelServices.RegisterChannel(sServerChannel, false);
+			}
 			// The URL carries the current Windows account name with backslashes removed, so each
 			// user reaches their own helper instance.
 			sCommon = (IClCommon)Activator.GetObject(typeof(IClCommon), "ipc://IpPbxCLCommon" + WindowsIdentity.GetCurrent().Name.Replace("\\", "") + "/ClCommon");

@@ -49,5 +49,30 @@ namespace TorroTia.Tests
             Thread.Sleep(1000);
             Assert.ThrowsAny<Exception>(() => common.CheckConnection());
         }
+
+        [Fact]
+        public void ProxyGivesNullAgainWhileTheHelperIsMissing()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\IpPbx\General\CurrentVersion\Options"))
+                key.SetValue("CLCommonImage", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "missing", "IpPbxClCommon.exe"));
+
+            // The proxy's statics and its channel are per application domain, so a domain of its own
+            // starts them afresh whatever ran before.
+            AppDomain domain = AppDomain.CreateDomain("ClCommonMissing", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(GetClCommonTwice);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void GetClCommonTwice()
+        {
+            Assert.Null(CLCommonProxy.GetClCommon());
+            Assert.Null(CLCommonProxy.GetClCommon());
+        }
     }
 }

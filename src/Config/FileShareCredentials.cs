@@ -62,6 +62,7 @@ namespace TorroTia.Config
 
             // Passing false means no exception is thrown when the value is already absent.
             keyRoot.DeleteValue(ValueName, false);
+            keyRoot.Close();
         }
 
         

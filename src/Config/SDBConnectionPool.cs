@@ -65,18 +65,22 @@ namespace TorroTia.Config
             ClassTrace.TraceInfo("GetNext", "");
 
             // Closed entries are removed and skipped, so one call may discard several before
-            // finding an open one; null means none was open.
-            while (m_ConnectionListSync.Count > 0)
+            // finding an open one; null means none was open. The list stays locked from the count
+            // to the removal, so two callers never take the same entry.
+            lock (m_ConnectionListSync.SyncRoot)
             {
-                SqlConnection con = (SqlConnection)m_ConnectionListSync[0];
-                m_ConnectionListSync.RemoveAt(0);
-                // Unhooked before the state check, so a connection leaving the pool never keeps a
-                // handler back into this list, whether it is returned or dropped.
-                con.StateChange -= m_StateChangeHandler;
-                if (con.State == ConnectionState.Open)
+                while (m_ConnectionListSync.Count > 0)
                 {
-                    ClassTrace.TraceInfo("GetNext", "() returning: {0},{1},{2})", con.DataSource, con.Database, con.GetHashCode());
-                    return con;
+                    SqlConnection con = (SqlConnection)m_ConnectionListSync[0];
+                    m_ConnectionListSync.RemoveAt(0);
+                    // Unhooked before the state check, so a connection leaving the pool never keeps a
+                    // handler back into this list, whether it is returned or dropped.
+                    con.StateChange -= m_StateChangeHandler;
+                    if (con.State == ConnectionState.Open)
+                    {
+                        ClassTrace.TraceInfo("GetNext", "() returning: {0},{1},{2})", con.DataSource, con.Database, con.GetHashCode());
+                        return con;
+                    }
                 }
             }
             return null;
@@ -125,8 +129,7 @@ namespace TorroTia.Config
         /// </summary>
         private void _AddConnection(SqlConnection con)
         {
-            // The dictionary itself is not synchronized, so concurrent first use of a new string
-            // can race here.
+            // The dictionary itself is not synchronized; AddConnection and GetConnection lock it.
             if (!m_PoolDictionary.ContainsKey(con.ConnectionString))
             {
                 m_PoolDictionary.Add(con.ConnectionString, new SDBConnectionList());
@@ -179,8 +182,11 @@ namespace TorroTia.Config
         /// </summary>
         public static SqlConnection GetConnection(string connectionString, out bool ConnectionOpened)
         {
-            SqlConnection retVal = sSingleton._GetConnection(connectionString, out ConnectionOpened);
-            return retVal;
+            lock (sSingleton.m_PoolDictionary)
+            {
+                SqlConnection retVal = sSingleton._GetConnection(connectionString, out ConnectionOpened);
+                return retVal;
+            }
         }
 
         /// <summary>
@@ -188,7 +194,8 @@ namespace TorroTia.Config
         /// </summary>
         public static void AddConnection(SqlConnection con)
         {
-            sSingleton._AddConnection(con);
+            lock (sSingleton.m_PoolDictionary)
+                sSingleton._AddConnection(con);
         }
     }
 }

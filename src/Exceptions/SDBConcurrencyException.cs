@@ -117,7 +117,9 @@ namespace TorroTia.Exceptions
                     if (key.Length > 0)
                         key.Append(", ");
 
-                    key.AppendFormat("{0}: {1}", col.ColumnName, ex.Row[col.Ordinal]);
+                    // A deleted row has no current values left, so its key is read from the
+                    // original ones.
+                    key.AppendFormat("{0}: {1}", col.ColumnName, ex.Row[col.Ordinal, ex.Row.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default]);
                 }
 
                 rowKey = key.ToString();

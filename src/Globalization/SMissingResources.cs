@@ -38,10 +38,11 @@ namespace TorroTia.Globalization
 
 			if (m_File.Exists)
 			{
-				Stream fs = new FileStream(m_File.FullName, FileMode.Open);
-				string[] strArr = (string[])m_Serializer.Deserialize(fs);
-				AddRange(strArr);
-				fs.Close();
+				using (Stream fs = new FileStream(m_File.FullName, FileMode.Open))
+				{
+					string[] strArr = (string[])m_Serializer.Deserialize(fs);
+					AddRange(strArr);
+				}
 			}
 		}
 

@@ -44,7 +44,7 @@ namespace TorroTia.Helpers
 		public static void DecompressDataToFile(byte[] data, string FileName)
 		{
 			initLicense();
-			FileStream Out = File.OpenWrite(FileName);
+			FileStream Out = new FileStream(FileName, FileMode.Create, FileAccess.Write);
 			MemoryStream mem = new MemoryStream(data);
 			CompressedStream inputStream = new CompressedStream(mem);
 
@@ -77,8 +77,8 @@ namespace TorroTia.Helpers
 		public static void DecompressFileToFile(string FileNameSource, string FileNameDest)
 		{
 			initLicense();
-			FileStream Out = File.OpenWrite(FileNameDest);
 			FileStream In = File.OpenRead(FileNameSource);
+			FileStream Out = new FileStream(FileNameDest, FileMode.Create, FileAccess.Write);
 			// The compressed stream reads directly from the source file, so the whole input is
 			// never held in memory.
 			CompressedStream inputStream = new CompressedStream(In);

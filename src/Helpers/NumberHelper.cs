@@ -110,7 +110,7 @@ namespace TorroTia.Helpers
 		{
 			if (sipUserId.IndexOfAny(@" @".ToCharArray()) >= 0)
 				return false;
-			byte[] bytArray = System.Text.Encoding.ASCII.GetBytes(sipUserId);
+			byte[] bytArray = System.Text.Encoding.UTF8.GetBytes(sipUserId);
 			foreach (byte b in bytArray)
 			{
 				if (b >= 32 && b < 127)

@@ -120,7 +120,7 @@ namespace TorroTia.Profiles
             System.Collections.Generic.List<NumberReplacement> inReplItems = new System.Collections.Generic.List<NumberReplacement>();
 
             // Outbound
-            foreach (NumberReplacement Repl in OutboundReplacements)
+            foreach (NumberReplacement Repl in OutboundReplacements ?? new NumberReplacement[0])
 			{
                 // The country test and the area test must both pass. The comparison is ordinal and
                 // case-sensitive.
@@ -133,7 +133,7 @@ namespace TorroTia.Profiles
             copy.OutboundReplacements = outReplItems.ToArray();
 
             // Inbound
-            foreach (NumberReplacement Repl in InboundReplacements)
+            foreach (NumberReplacement Repl in InboundReplacements ?? new NumberReplacement[0])
             {
                 if (Repl.CountryCode == "" || Repl.CountryCode.Equals(CountryCode))
                     if (Repl.AreaCode == "" || Repl.AreaCode.Equals(AreaCode))

@@ -86,6 +86,10 @@ namespace TorroTia.Tests
             Assert.Equal("Calls", withKey.TableName);
             Assert.Equal("Id: 5, Line: 2", withKey.RowKey);
 
+            calls.AcceptChanges();
+            row.Delete();
+            Assert.Equal("Id: 5, Line: 2", new SDBConcurrencyException(new DBConcurrencyException("changed", null, new[] { row })).RowKey);
+
             DataTable notes = new DataTable("Notes");
             notes.Columns.Add("Text", typeof(string));
             var withoutKey = new SDBConcurrencyException(new DBConcurrencyException("changed", null, new[] { notes.Rows.Add("x") }));

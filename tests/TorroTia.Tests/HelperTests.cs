@@ -30,6 +30,7 @@ namespace TorroTia.Tests
             Assert.False(NumberHelper.IsSipUserIdValid("anna muster"));
             Assert.False(NumberHelper.IsSipUserIdValid("anna@pbx"));
             Assert.False(NumberHelper.IsSipUserIdValid("anna\tmuster"));
+            Assert.False(NumberHelper.IsSipUserIdValid("j\u00f6rg"));
         }
 
         [Fact]

@@ -36,6 +36,10 @@ namespace TorroTia.Tests
             Assert.Equal("ch", zurich.ProfileID);
             Assert.Equal(new[] { "0041" }, System.Array.ConvertAll(zurich.InboundReplacements, r => r.Prefix));
             Assert.Equal(new[] { "112", "+4144" }, System.Array.ConvertAll(zurich.OutboundReplacements, r => r.ReplacementString));
+
+            NumberFormatProfile inboundOnly = NumberFormatProfile.CreateProfileObject(NumberFormats.Substring(0, NumberFormats.IndexOf("<sp:Outbound>")) + "</sp:NumberFormatProfile>");
+            Assert.Null(inboundOnly.OutboundReplacements);
+            Assert.Equal(new[] { "0041" }, System.Array.ConvertAll(inboundOnly.Filter("41", "44").InboundReplacements, r => r.Prefix));
         }
 
         [Fact]

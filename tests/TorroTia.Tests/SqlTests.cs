@@ -65,6 +65,40 @@ namespace TorroTia.Tests
         }
 
         [Fact]
+        public void PoolServesSeveralThreadsAtOnce()
+        {
+            var newStrings = new SqlConnection[2000];
+            for (int i = 0; i < newStrings.Length; i++)
+                newStrings[i] = new SqlConnection(ConnectionString(server.Port));
+            System.Threading.Tasks.Parallel.ForEach(newStrings, SDBConnectionPool.AddConnection);
+
+            string connectionString = ConnectionString(server.Port);
+            for (int i = 0; i < 2; i++)
+            {
+                var connection = new SqlConnection(connectionString);
+                connection.Open();
+                SDBConnectionPool.AddConnection(connection);
+            }
+            var taken = new System.Collections.Concurrent.ConcurrentDictionary<SqlConnection, bool>();
+            var workers = new System.Threading.Tasks.Task[4];
+            for (int w = 0; w < workers.Length; w++)
+                workers[w] = System.Threading.Tasks.Task.Run(() =>
+                {
+                    for (int i = 0; i < 20000; i++)
+                    {
+                        bool opened;
+                        SqlConnection connection = SDBConnectionPool.GetConnection(connectionString, out opened);
+                        if (!opened)
+                            continue;
+                        Assert.True(taken.TryAdd(connection, true), "a pooled connection was handed out twice");
+                        taken.TryRemove(connection, out opened);
+                        SDBConnectionPool.AddConnection(connection);
+                    }
+                });
+            System.Threading.Tasks.Task.WaitAll(workers);
+        }
+
+        [Fact]
         public void UserDbExceptionFromRaisedErrors()
         {
             var localized = new UserDbException(Raise("RAISERROR('#AccessDenied#', 16, 1)"));

@@ -78,7 +78,7 @@ namespace TorroTia.Globalization
 		/// <summary>
 		/// Creates the shared instance on first use and skips keys that are already recorded.
 		/// </summary>
-		public static void AddMissgingResource(string resource)
+		public static void AddMissingResource(string resource)
 		{
 			SMissingResources.Init();
 

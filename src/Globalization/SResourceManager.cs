@@ -129,7 +129,7 @@ namespace TorroTia.Globalization
             {
                 // A missing key is recorded, and the ID itself then becomes the format string, so
                 // callers get text instead of null. Braces in an ID would be read as placeholders.
-                SMissingResources.AddMissgingResource(resourceID);
+                SMissingResources.AddMissingResource(resourceID);
 
                 return string.Format(resourceID, args);
             }
@@ -154,7 +154,7 @@ namespace TorroTia.Globalization
             string ret = rm.GetString(resourceId, cultureInfo);
             if (ret == null)
             {
-                SMissingResources.AddMissgingResource(resourceId);
+                SMissingResources.AddMissingResource(resourceId);
                 // Unlike the SStringResources overloads, neither path applies string.Format.
                 return resourceId;
             }

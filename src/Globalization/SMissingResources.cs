@@ -29,9 +29,6 @@ namespace TorroTia.Globalization
 			if (!m_Directory.Exists)
 				m_Directory.Create();
 
-			filename.Append("\\Missing_");
-			filename.Append(Config.Config.AppName);
-
 			// The file is named <AppName>.MissingResources.xml, and existing entries are loaded at
 			// construction.
 			m_File = new FileInfo(m_Directory.FullName + "\\" + Config.Config.AppName + ".MissingResources.xml");

@@ -24,29 +24,23 @@ namespace TorroTia.Config
 
         internal static SetupFacadeClient getSetupProxyClient(string host, int port)
         {
-                SetupFacadeClient csc = null;
+            NetTcpBinding binding = new NetTcpBinding();
+            // this will fix the MaxReceivedMessageSizeExceeded Exception
+            binding.MaxReceivedMessageSize = Int32.MaxValue;
+            // this will fix the QuotaExceeded Exception
+            binding.ReaderQuotas.MaxStringContentLength = Int32.MaxValue;
+            binding.ReaderQuotas.MaxArrayLength = Int32.MaxValue;
+            binding.ReaderQuotas.MaxBytesPerRead = Int32.MaxValue;
 
-                NetTcpBinding binding = new NetTcpBinding();
-                // this will fix the MaxReceivedMessageSizeExceeded Exception
-                binding.MaxReceivedMessageSize = 2147483647;
-                // this will fix the QuotaExceeded Exception
-                binding.ReaderQuotas.MaxStringContentLength = Int32.MaxValue;
-                binding.ReaderQuotas.MaxArrayLength = Int32.MaxValue;
-                binding.ReaderQuotas.MaxBytesPerRead = Int32.MaxValue;
+            binding.Security.Message.ClientCredentialType = MessageCredentialType.None;
+            binding.Security.Mode = SecurityMode.None;
+            binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.None;
 
-                binding.Security.Message.ClientCredentialType = MessageCredentialType.None;
-                binding.Security.Mode = SecurityMode.None;
-                binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.None;
+            string serviceAddress = $"net.tcp://{host}:{port}/ConfigDataStore/CSetupFacadeImpl";
+            binding.Security.Transport.ProtectionLevel = ProtectionLevel.None;
+            var endpointAddress = new EndpointAddress(new Uri(serviceAddress));
 
-                string serviceAddress = "";
-                serviceAddress = $"net.tcp://{host}:{port}/{"ConfigDataStore/CSetupFacadeImpl"}";
-                binding.Security.Transport.ProtectionLevel = ProtectionLevel.None;
-                var endpointAddress = new EndpointAddress(new Uri(serviceAddress));
-
-                csc = new SetupFacadeClient(binding, endpointAddress);
-
-                return csc;
-
+            return new SetupFacadeClient(binding, endpointAddress);
         }
 
         public static void SetIPAddress(string host, int port, string ipAddress)
@@ -176,10 +170,8 @@ namespace TorroTia.Config
             {
                 if (ms_ApplicationDataRootPath == null)
                 {
-                    var strPfad = "";
                     string sOemName = SResourceManager.Localize(SStringResources.OEMName);
-                    strPfad = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\"+ sOemName;
-                    if (strPfad != null) ms_ApplicationDataRootPath = strPfad;
+                    ms_ApplicationDataRootPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\" + sOemName;
                 }
                 return ms_ApplicationDataRootPath;
             }

@@ -117,7 +117,6 @@ namespace TorroTia.Config
         {
             // serialize credentials to JSON
             JavaScriptSerializer serializer = new JavaScriptSerializer();
-            serializer.Serialize(this);
 
             string prodName = SResourceManager.Localize(SStringResources.OEMName);
 

@@ -20,10 +20,6 @@ namespace TorroTia.Config
         private static STraceInfo ClassTrace = new STraceInfo(new System.Diagnostics.TraceSwitch("ConPool", "ConPool", "1"), typeof(SDBConnectionList));
 
         /// <summary>
-        /// This list is never assigned; only the synchronized list holds connections.
-        /// </summary>
-        private ArrayList                                                 m_ConnectionList;
-        /// <summary>
         /// Reads and writes go through a synchronized wrapper because the StateChange handler can
         /// remove entries while callers take or add them.
         /// </summary>
@@ -184,8 +180,7 @@ namespace TorroTia.Config
         {
             lock (sSingleton.m_PoolDictionary)
             {
-                SqlConnection retVal = sSingleton._GetConnection(connectionString, out ConnectionOpened);
-                return retVal;
+                return sSingleton._GetConnection(connectionString, out ConnectionOpened);
             }
         }
 

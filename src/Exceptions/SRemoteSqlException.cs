@@ -13,7 +13,7 @@ namespace TorroTia.Exceptions
         }
 
         internal SRemoteSqlException(SSqlException ex)
-            : base((UserDbException)ex)
+            : base(ex)
         {
             FirstErrorNumber = ex.FirstErrorNumber;
         }

@@ -8,7 +8,7 @@ namespace TorroTia.Exceptions
         /// Rebuilds the local exception from its remote form, keeping the first error number.
         /// </summary>
         internal SSqlException(SRemoteSqlException ex)
-            : base((SRemoteUserDbException)ex)
+            : base(ex)
         {
             m_FirstErrorNumber = ex.FirstErrorNumber;
         }

@@ -93,13 +93,13 @@ namespace TorroTia.Exceptions
         {
                 if (ex.Number == 50000)
                 {
-                    var sdummy = "";
+                    var longestMessage = "";
                     foreach (SqlError sqlError in ex.Errors)
                     {
-                        if (sdummy.Length < sqlError.Message.Length) 
-                            sdummy = sqlError.Message;
+                        if (longestMessage.Length < sqlError.Message.Length) 
+                            longestMessage = sqlError.Message;
                     }
-                    return sdummy;
+                    return longestMessage;
                 }
                 return string.Format("{0}: {1}", ex.Message, ex.Number); 
         }
@@ -110,7 +110,7 @@ namespace TorroTia.Exceptions
             return new SRemoteUserDbException(this);
         }
 
-        public override string MessageSummary => "" + base.MessageSummary + ": Result: " + ErrorCode;
+        public override string MessageSummary => base.MessageSummary + ": Result: " + ErrorCode;
     }
 
 }

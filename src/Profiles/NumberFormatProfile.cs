@@ -67,8 +67,8 @@ namespace TorroTia.Profiles
 		/// </summary>
 		internal NumberFormatProfile(string elementText):base(elementText)
 		{
-            ProfileID = node.Attributes["id"].Value.ToString();
-            Name = node.Attributes["name"].Value.ToString();
+            ProfileID = node.Attributes["id"].Value;
+            Name = node.Attributes["name"].Value;
 
 			// Only the first sp:Inbound in the whole document is read. Without one,
 			// InboundReplacements stays null.
@@ -82,8 +82,7 @@ namespace TorroTia.Profiles
                 int index = 0;
                 foreach (XmlNode ItemNode in InboundItems)
                 {
-                    NumberReplacement handle = ParseReplacement(ItemNode);
-                    InboundReplacements[index++] = handle;
+                    InboundReplacements[index++] = ParseReplacement(ItemNode);
                 }
             }
 
@@ -98,8 +97,7 @@ namespace TorroTia.Profiles
                 int index = 0;
                 foreach (XmlNode ItemNode in OutboundItems)
                 {
-                    NumberReplacement handle = ParseReplacement(ItemNode);
-                    OutboundReplacements[index++] = handle;
+                    OutboundReplacements[index++] = ParseReplacement(ItemNode);
                 }
             }
         }
@@ -144,7 +142,7 @@ namespace TorroTia.Profiles
 
             // The copy has no XML document behind it; only these arrays, Name and ProfileID are
             // set.
-            copy.InboundReplacements = inReplItems.ToArray(); ;
+            copy.InboundReplacements = inReplItems.ToArray();
 
             return copy;
         }
@@ -167,7 +165,7 @@ namespace TorroTia.Profiles
 
             // Only the attribute's presence is checked. Its value is ignored, so
             // IsEmergencyCall="false" still gives true.
-            repl.IsEmergencyCall = (replacementNode.Attributes.GetNamedItem("IsEmergencyCall") != null)?true:false;
+            repl.IsEmergencyCall = replacementNode.Attributes.GetNamedItem("IsEmergencyCall") != null;
             return repl;
         }
 

@@ -26,8 +26,8 @@ namespace TorroTia.Profiles
 
         internal ProviderProfile(string elementText):base(elementText)
         {
-            ProviderID = node.Attributes["id"].Value.ToString();
-            Name = node.Attributes["name"].Value.ToString();
+            ProviderID = node.Attributes["id"].Value;
+            Name = node.Attributes["name"].Value;
 
 			// Only the first sp:NumberFormats element in the document is read.
 			XmlNodeList NumberFormatsList = doc.GetElementsByTagName("sp:NumberFormats");

@@ -65,13 +65,13 @@ namespace TorroTia.Helpers
             // Header text ends at the first ':'; the part before it must be a well-formed XML
             // element, or XElement.Parse throws.
             string firmwareFirstBytesString = new string(Encoding.ASCII.GetChars(firmwareFirstBytes));
-            int indexOfDoublePoint = firmwareFirstBytesString.IndexOf(':');
-            if (indexOfDoublePoint < 0)
+            int indexOfColon = firmwareFirstBytesString.IndexOf(':');
+            if (indexOfColon < 0)
             {
                 throw new ArgumentException("Parameter firmwareFirstBytes does not contain ':'.");
             }
 
-            firmwareFirstBytesString = firmwareFirstBytesString.Substring(0, indexOfDoublePoint);
+            firmwareFirstBytesString = firmwareFirstBytesString.Substring(0, indexOfColon);
 
             XElement xmlDoc = XElement.Parse(firmwareFirstBytesString);
 

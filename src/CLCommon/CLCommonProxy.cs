@@ -15,7 +15,7 @@ namespace TorroTia.CLCommon
 		// static
 
 		private static IClCommon sCommon;
-		private static IpcClientChannel sServerChannel;
+		private static IpcClientChannel sClientChannel;
 		private static string sClCommonExecutablePath;
 
 		public static void AddLoginDataAsync(TorroTia.Security.LoginData loginData)
@@ -50,10 +50,10 @@ namespace TorroTia.CLCommon
 				return sCommon;
 			}
 			// The channel is registered once per application domain; a second registration is refused.
-			if (sServerChannel == null)
+			if (sClientChannel == null)
 			{
-				sServerChannel = new IpcClientChannel();
-				ChannelServices.RegisterChannel(sServerChannel, false);
+				sClientChannel = new IpcClientChannel();
+				ChannelServices.RegisterChannel(sClientChannel, false);
 			}
 			// The URL carries the current Windows account name with backslashes removed, so each
 			// user reaches their own helper instance.

@@ -78,8 +78,8 @@ namespace TorroTia.CLCommon
 						// Waits up to 5 seconds for the new process, then retries up to 5 times at
 						// 500 ms intervals.
 						p.WaitForInputIdle(5000);
-						int startCounter1 = 0;
-						while (startCounter1 < 5)
+						int startCounter = 0;
+						while (startCounter < 5)
 						{
 							try
 							{
@@ -88,14 +88,14 @@ namespace TorroTia.CLCommon
 							}
 							catch
 							{
-								startCounter1++;
+								startCounter++;
 								Thread.Sleep(500);
 							}
 						}
 
 						// If every retry failed, this last call throws so the catch below clears
 						// the proxy.
-						if (startCounter1 > 0)
+						if (startCounter > 0)
 						{
 							sCommon.CheckConnection();
 						}

@@ -98,7 +98,7 @@ namespace TorroTia.Config
                 Monitor.Exit(this);
                 while (m_bRunning && (sDestination != "")) {
                     try {
-                        string sDestination0;
+                        string sCurrentDestination;
                         PingReply cReply;
                         int iStartTime = System.Environment.TickCount;
                         // Pings about once a second until the timeout runs out, Stop is called or
@@ -111,7 +111,7 @@ namespace TorroTia.Config
                                 m_eStatus = EPingerStatus.Failure;
                             }
                             Monitor.Enter(this);
-                            sDestination0 = m_sDestination;
+                            sCurrentDestination = m_sDestination;
                             Monitor.Exit(this);
                             Thread.Sleep(1000);
                             // Only a timed out or successful reply is retried; any other status
@@ -120,7 +120,7 @@ namespace TorroTia.Config
                                 && cReply.Status != IPStatus.Success) break;
                         } while (((System.Environment.TickCount - iStartTime) < m_iTimeout)
                                     && m_bRunning
-                                    && (sDestination0 == sDestination));
+                                    && (sCurrentDestination == sDestination));
                     } catch (PingException e) {
                         m_eStatus = EPingerStatus.Failure;
                         Monitor.Enter(this);

@@ -48,9 +48,8 @@ namespace TorroTia.Helpers
         internal static List<string> GetOwnIpAddresses()
         {
             var hostName = Dns.GetHostName();
-            IPHostEntry ipHostInfo = System.Net.Dns.GetHostEntry(hostName);
-            List<string> ipaddress = ipHostInfo.AddressList.Where(ipAddress =>ipAddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork || ipAddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6).Select( x=> x.ToString()).ToList();
-            return ipaddress;
+            IPHostEntry ipHostInfo = Dns.GetHostEntry(hostName);
+            return ipHostInfo.AddressList.Where(ipAddress =>ipAddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork || ipAddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6).Select( x=> x.ToString()).ToList();
         }
     }
 }
